@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class SplashControl : MonoBehaviour
+{
+	void Start ()
+	{
+		if(PersistentData.instance.isGameJustOpened)
+			StartCoroutine(FadeOut());
+		else
+			Destroy(gameObject);
+	}
+	IEnumerator FadeOut()
+	{
+		yield return new WaitForSeconds(5);
+		Color depth;
+		// From alpha 1, 100 frames at 0.01 per frame reach 0 (about 1.7 s at 60 fps).
+		for(depth = GetComponent<UnityEngine.UI.Image>().color; depth.a > 0;)
+		{
+			depth.a -=0.01f;
+			GetComponent<UnityEngine.UI.Image>().color = depth;
+			yield return null;
+		}
+    	Destroy(gameObject);
+	}
+}
