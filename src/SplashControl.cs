@@ -6,7 +6,10 @@ public class SplashControl : MonoBehaviour
 	void Start ()
 	{
 		if(PersistentData.instance.isGameJustOpened)
+		{
+			PersistentData.instance.isGameJustOpened = false;
 			StartCoroutine(FadeOut());
+		}
 		else
 			Destroy(gameObject);
 	}
