@@ -506,7 +506,7 @@ public class GameController : MonoBehaviour
 		}
 		
 		activePlayer=Records[i].activePlayer;
-		players=Records[i].Players;
+		players=new List<Player>(Records[i].Players);
 		lineMat.color=activePlayer.mat.color;
 		
 		index=(byte)players.IndexOf(activePlayer);
@@ -521,9 +521,8 @@ public class GameController : MonoBehaviour
 			}
 		}
 		
-		// In single player this leaves the restored state as the newest record.
-		Records.RemoveAt(0);
-		Records.RemoveAt(0);
+		// This leaves the restored state as the newest record.
+		Records.RemoveRange(0, i);
 		
 		txtName.text=string.Format("{0}'s Turn", activePlayer.name);
 		StoreInventory.TakeItem("rewind_item", 1);
@@ -552,7 +551,7 @@ public class GameController : MonoBehaviour
 			}
 		}
 		
-		r.Players=players;
+		r.Players=new List<Player>(players);
 		r.activePlayer=activePlayer;
 		
 		Records.Insert(0, r);
