@@ -141,7 +141,7 @@ public static class Host
             case "click":
                 if (GameController.instance == null) throw new InvalidOperationException("there is no board in this scene");
                 if (words.Length < 3) throw new ArgumentException("write click ROW COL");
-                GameController.instance.blocks[int.Parse(words[1]), int.Parse(words[2].Trim())].gameObject.SendMessage("OnMouseUpAsButton");
+                GameController.instance.blocks[int.Parse(words[1]), int.Parse(words[2])].gameObject.SendMessage("OnMouseUpAsButton");
                 return;
         }
         GameObject target = Engine.Objects.FirstOrDefault(o => o.name == words[0] && o.activeInHierarchy)

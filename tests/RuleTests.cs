@@ -55,8 +55,10 @@ public class RuleTests
         }
     }
 
-    static void Clear()
+    /// <summary>A solo game past its opening moves, its board then emptied.</summary>
+    static void SoloAfterTheOpening()
     {
+        Play.Solo("click 3 3", "click 3 3");
         for (int i = 0; i < 48; i++) Play.Put(i / 6, i % 6, 0, 1);
     }
 
@@ -64,8 +66,7 @@ public class RuleTests
     public void SoloSideWithNoOrbsAfterTheOpeningLoses()
     {
         // The computer loses to the player's burst.
-        Play.Solo("click 3 3", "click 3 3");
-        Clear();
+        SoloAfterTheOpening();
         Play.Put(0, 0, 1, 1);
         Play.Put(0, 1, 1, 2);
         Play.Then("click 0 0");
@@ -73,8 +74,7 @@ public class RuleTests
         Assert.DoesNotContain("/2", string.Join(" ", Play.Board()));
 
         // The computer first bursts its full cell next to a full cell of the player's.
-        Play.Solo("click 3 3", "click 3 3");
-        Clear();
+        SoloAfterTheOpening();
         Play.Put(0, 0, 1, 1);
         Play.Put(0, 1, 2, 2);
         Play.Then("click 1 1");
