@@ -1,5 +1,3 @@
-#if UNITY_ANDROID
-
 using UnityEngine;
 
 /// <summary>
@@ -14,5 +12,3 @@ public enum ADCVideoZoneType
     Interstitial,
     V4VC
 }
-
-#endif // UNITY_ANDROID

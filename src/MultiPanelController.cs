@@ -45,7 +45,7 @@ public class MultiPanelController : MonoBehaviour
         names[ComboBox.SelectedIndex] = name;
     }
     /// <summary>
-    /// The text is parsed as an integer; empty text is ignored and values outside 2..9 are clamped
+    /// The text is parsed as an integer; empty or non-numeric text is ignored and values outside 2..9 are clamped
     /// by setting the property again.
     /// </summary>
     public string OnNoOfPlayersChanged
@@ -56,10 +56,9 @@ public class MultiPanelController : MonoBehaviour
         }
         set
         {
-            if(value == string.Empty)
+            int num;
+            if(value == string.Empty || !int.TryParse(value, out num))
                 return;
-            // Throws on non-numeric text.
-            int num = int.Parse(value);
             if(num < 2)
             {
                 OnNoOfPlayersChanged = 2.ToString();
