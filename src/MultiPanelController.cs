@@ -57,7 +57,7 @@ public class MultiPanelController : MonoBehaviour
         set
         {
             int num;
-            if(value == string.Empty || !int.TryParse(value, out num))
+            if(!int.TryParse(value, out num))
                 return;
             if(num < 2)
             {
