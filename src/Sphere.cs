@@ -37,7 +37,7 @@ public class Sphere : MonoBehaviour
     {
         Destroy(GetComponent<Collider>());
 		gameObject.SetActive (false);
-		transform.localScale = Vector3.one*0.25f;
+		transform.localScale = Vector3.one*GameController.SPHERESCALE;
 
 		renderer.castShadows = renderer.receiveShadows = false;
         return gameObject;

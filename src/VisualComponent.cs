@@ -25,7 +25,7 @@ public class VisualComponent : MonoBehaviour
 			spheres[i] = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 			spheres[i].transform.parent = transform;
 			spheres[i].transform.localPosition = Vector3.zero;
-			spheres[i].transform.localScale = Vector3.one*0.25f;
+			spheres[i].transform.localScale = Vector3.one*GameController.SPHERESCALE;
 			spheres[i].renderer.sharedMaterial = mat;
 			spheres[i].renderer.castShadows = spheres[i].renderer.receiveShadows = false;
 		    Destroy(spheres[i].GetComponent<Collider>());
