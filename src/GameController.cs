@@ -227,7 +227,7 @@ public class GameController : MonoBehaviour
 		if (moveCount >= noOfPlayers)
 		{
 			//Blocks that hold at least one sphere
-			IEnumerable<Block> e = blocks.Cast<Block>().ToList().Cast<Block>().Where(b => b.count > 0);
+			IEnumerable<Block> e = blocks.Cast<Block>().Where(b => b.count > 0);
 
 			//Remove every player who has no cell left
 			for (int i=0; i < players.Count; i++)
@@ -419,7 +419,7 @@ public class GameController : MonoBehaviour
 	{
 		if (AIMove)
 		{
-			int count=blocks.Cast<Block>().ToList().Cast<Block>().Where(b => b.color == players[1].mat.color && b.count>0).Count();
+			int count=blocks.Cast<Block>().Where(b => b.color == players[1].mat.color && b.count>0).Count();
 			
 			if (count==0 && moveCount > 2)
 			{
@@ -435,7 +435,7 @@ public class GameController : MonoBehaviour
 		
 		else
 		{
-			int count=blocks.Cast<Block>().ToList().Cast<Block>().Where(b => b.color == players[0].mat.color && b.count>0).Count();
+			int count=blocks.Cast<Block>().Where(b => b.color == players[0].mat.color && b.count>0).Count();
 			
 			if (count==0 && moveCount > 2)
 			{

@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class  Record : System.Object {
+public class Record {
 	/// <summary>
 	/// A byte caps each cell's sphere count at 255.
 	/// </summary>
