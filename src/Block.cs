@@ -16,7 +16,7 @@ public class Block : MonoBehaviour
 	private GameObject[] spheres;       //Visual component's children: Spheres
 
 	//Aggregation
-	private Sphere[] s;                 //Spheres that will be shot in case of chain reaction
+	private Sphere[] burstSpheres;      //Spheres that will be shot in case of chain reaction
 
 	//State Data
 	public byte count;                  //Hold the state of the cell clicked or not- no of times clicked
@@ -80,20 +80,20 @@ public class Block : MonoBehaviour
 				{
 					if (coordinates.c==0)
 					{
-						s[0].Direction=Vector3.right;
-						s[0].coordinates=coordinates + Position.right;
+						burstSpheres[0].Direction=Vector3.right;
+						burstSpheres[0].coordinates=coordinates + Position.right;
 						
-						s[1].Direction=Vector3.down;
-						s[1].coordinates=coordinates + Position.up;
+						burstSpheres[1].Direction=Vector3.down;
+						burstSpheres[1].coordinates=coordinates + Position.up;
 					}
 					
 					else
 					{
-						s[0].Direction=Vector3.left;
-						s[0].coordinates=coordinates - Position.right;
+						burstSpheres[0].Direction=Vector3.left;
+						burstSpheres[0].coordinates=coordinates - Position.right;
 						
-						s[1].Direction=Vector3.down;
-						s[1].coordinates=coordinates + Position.up;
+						burstSpheres[1].Direction=Vector3.down;
+						burstSpheres[1].coordinates=coordinates + Position.up;
 					}
 				}
 				
@@ -101,20 +101,20 @@ public class Block : MonoBehaviour
 				{
 					if (coordinates.c==0)
 					{
-						s[0].Direction=Vector3.up;
-						s[0].coordinates=coordinates - Position.up;
+						burstSpheres[0].Direction=Vector3.up;
+						burstSpheres[0].coordinates=coordinates - Position.up;
 						
-						s[1].Direction=Vector3.right;
-						s[1].coordinates=coordinates + Position.right;
+						burstSpheres[1].Direction=Vector3.right;
+						burstSpheres[1].coordinates=coordinates + Position.right;
 					}
 					
 					else
 					{
-						s[0].Direction=Vector3.up;
-						s[0].coordinates=coordinates - Position.up;
+						burstSpheres[0].Direction=Vector3.up;
+						burstSpheres[0].coordinates=coordinates - Position.up;
 						
-						s[1].Direction=Vector3.left;
-						s[1].coordinates=coordinates - Position.right;
+						burstSpheres[1].Direction=Vector3.left;
+						burstSpheres[1].coordinates=coordinates - Position.right;
 					}
 				}
 			};
@@ -150,50 +150,50 @@ public class Block : MonoBehaviour
 				
 				if (coordinates.r==0)
 				{
-					s[0].Direction=Vector3.right;
-					s[0].coordinates=coordinates + Position.right;
+					burstSpheres[0].Direction=Vector3.right;
+					burstSpheres[0].coordinates=coordinates + Position.right;
 					
-					s[1].Direction=Vector3.left;
-					s[1].coordinates=coordinates - Position.right;
+					burstSpheres[1].Direction=Vector3.left;
+					burstSpheres[1].coordinates=coordinates - Position.right;
 					
-					s[2].Direction=Vector3.down;
-					s[2].coordinates=coordinates + Position.up;
+					burstSpheres[2].Direction=Vector3.down;
+					burstSpheres[2].coordinates=coordinates + Position.up;
 				}
 				
 				else if (coordinates.r==GameController.instance.rows - 1)
 				{
-					s[0].Direction=Vector3.right;
-					s[0].coordinates=coordinates + Position.right;
+					burstSpheres[0].Direction=Vector3.right;
+					burstSpheres[0].coordinates=coordinates + Position.right;
 					
-					s[1].Direction=Vector3.left;
-					s[1].coordinates=coordinates - Position.right;
+					burstSpheres[1].Direction=Vector3.left;
+					burstSpheres[1].coordinates=coordinates - Position.right;
 					
-					s[2].Direction=Vector3.up;
-					s[2].coordinates=coordinates - Position.up;
+					burstSpheres[2].Direction=Vector3.up;
+					burstSpheres[2].coordinates=coordinates - Position.up;
 				}
 				
 				else if (coordinates.c==0)
 				{
-					s[0].Direction=Vector3.right;
-					s[0].coordinates=coordinates + Position.right;
+					burstSpheres[0].Direction=Vector3.right;
+					burstSpheres[0].coordinates=coordinates + Position.right;
 					
-					s[1].Direction=Vector3.up;
-					s[1].coordinates=coordinates - Position.up;
+					burstSpheres[1].Direction=Vector3.up;
+					burstSpheres[1].coordinates=coordinates - Position.up;
 					
-					s[2].Direction=Vector3.down;
-					s[2].coordinates=coordinates + Position.up;
+					burstSpheres[2].Direction=Vector3.down;
+					burstSpheres[2].coordinates=coordinates + Position.up;
 				}
 				
 				else
 				{
-					s[0].Direction=Vector3.up;
-					s[0].coordinates=coordinates - Position.up;
+					burstSpheres[0].Direction=Vector3.up;
+					burstSpheres[0].coordinates=coordinates - Position.up;
 					
-					s[1].Direction=Vector3.left;
-					s[1].coordinates=coordinates - Position.right;
+					burstSpheres[1].Direction=Vector3.left;
+					burstSpheres[1].coordinates=coordinates - Position.right;
 					
-					s[2].Direction=Vector3.down;
-					s[2].coordinates=coordinates + Position.up;
+					burstSpheres[2].Direction=Vector3.down;
+					burstSpheres[2].coordinates=coordinates + Position.up;
 				}
 			};
 		}
@@ -233,17 +233,17 @@ public class Block : MonoBehaviour
 			{
 				getSpheres();
 				
-				s[0].Direction=Vector3.right;
-				s[0].coordinates=coordinates + Position.right;
+				burstSpheres[0].Direction=Vector3.right;
+				burstSpheres[0].coordinates=coordinates + Position.right;
 				
-				s[1].Direction=Vector3.left;
-				s[1].coordinates=coordinates - Position.right;
+				burstSpheres[1].Direction=Vector3.left;
+				burstSpheres[1].coordinates=coordinates - Position.right;
 				
-				s[2].Direction=Vector3.down;
-				s[2].coordinates=coordinates + Position.up;
+				burstSpheres[2].Direction=Vector3.down;
+				burstSpheres[2].coordinates=coordinates + Position.up;
 				
-				s[3].Direction=Vector3.up;
-				s[3].coordinates=coordinates - Position.up;
+				burstSpheres[3].Direction=Vector3.up;
+				burstSpheres[3].coordinates=coordinates - Position.up;
 			};
 		}
 		
@@ -259,7 +259,7 @@ public class Block : MonoBehaviour
 		//Defaults as flags
 		coordinates=new Position((byte)r, (byte)c);
 		// One slot for each sphere shot in a burst: 2 for a corner, 3 for an edge, 4 otherwise.
-		s=new Sphere[(byte)type + 1];
+		burstSpheres=new Sphere[(byte)type + 1];
 		count=0;
 
 		return this;
@@ -284,13 +284,13 @@ public class Block : MonoBehaviour
 	#region Private_Methods
 
 	/// <summary>
-	/// Adds one orb in the active player's colour. With b true the ownership test is skipped and
-	/// the cell is captured whatever its colour. With b false only an empty cell or one already in
-	/// the active player's colour is accepted. Returns whether the move was taken.
+	/// Adds one orb in the active player's colour. With capture true the ownership test is skipped
+	/// and the cell is captured whatever its colour. With capture false only an empty cell or one
+	/// already in the active player's colour is accepted. Returns whether the move was taken.
 	/// </summary>
-	public bool play(bool b)
+	public bool play(bool capture)
 	{
-		if (b) 
+		if (capture) 
 		{
 			mat.color=GameController.instance.activePlayer.mat.color;
 
@@ -367,12 +367,12 @@ public class Block : MonoBehaviour
 	{
 		for (byte i=0; i <= (byte)type; i++)
 		{
-			s[i]=GameController.instance.pool.getNext.GetComponent<Sphere>();
-			s[i].gameObject.SetActive(true);
+			burstSpheres[i]=GameController.instance.pool.getNext.GetComponent<Sphere>();
+			burstSpheres[i].gameObject.SetActive(true);
 
 			//Directional stuff
-			s[i].transform.position=this.transform.position;
-			s[i].renderer.sharedMaterial.color=this.mat.color;
+			burstSpheres[i].transform.position=this.transform.position;
+			burstSpheres[i].renderer.sharedMaterial.color=this.mat.color;
 		}
 
 		count=0;
