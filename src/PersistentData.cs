@@ -59,12 +59,12 @@ public class PersistentData : MonoBehaviour {
             }
         };
         SoomlaStore.Initialize(new ChainReactionStoreAssets());
-        AdColony.OnV4VCResult += VcV4Result;
+        AdColony.OnV4VCResult += V4VCResult;
         AdColony.Configure("Version 2", AppID, new[] { ZoneID1 });
     }
-    public void VcV4Result(bool sucess, string name, int amount)
+    public void V4VCResult(bool success, string name, int amount)
     {
-        if (sucess)
+        if (success)
         {
             // Grants exactly one rewind regardless of the amount reported.
             StoreInventory.GiveItem("rewind_item", 1);
