@@ -16,12 +16,12 @@ public class SplashControl : MonoBehaviour
 	IEnumerator FadeOut()
 	{
 		yield return new WaitForSeconds(5);
-		Color depth;
+		Color color;
 		// From alpha 1, 100 frames at 0.01 per frame reach 0 (about 1.7 s at 60 fps).
-		for(depth = GetComponent<UnityEngine.UI.Image>().color; depth.a > 0;)
+		for(color = GetComponent<UnityEngine.UI.Image>().color; color.a > 0;)
 		{
-			depth.a -=0.01f;
-			GetComponent<UnityEngine.UI.Image>().color = depth;
+			color.a -=0.01f;
+			GetComponent<UnityEngine.UI.Image>().color = color;
 			yield return null;
 		}
     	Destroy(gameObject);
