@@ -227,22 +227,22 @@ public class GameController : MonoBehaviour
 		if (moveCount >= noOfPlayers)
 		{
 			//Blocks that hold at least one sphere
-			IEnumerable<Block> e = blocks.Cast<Block>().Where(b => b.count > 0);
+			IEnumerable<Block> filledBlocks = blocks.Cast<Block>().Where(b => b.count > 0);
 
 			//Remove every player who has no cell left
 			for (int i=0; i < players.Count; i++)
 			{
-				bool b = false;
-				foreach (var block in e)
+				bool ownsCell = false;
+				foreach (var block in filledBlocks)
 				{
 					if (block.color == players[i].mat.color)
 					{
-						b=true;
+						ownsCell=true;
 						break;
 					}
 				}
 
-				if (b==false)
+				if (ownsCell==false)
 				{
 					// Stepping i back keeps the loop on the player that shifts into the removed
 					// slot.
