@@ -71,12 +71,12 @@ public class MultiPanelController : MonoBehaviour
             }
             // Positive adds that many players, negative removes that many from the end; for
             // example 5 players and input 3 gives -2.
-            int temp = (num - colors.Count) ; // temp==0; do Nothing, temp<0 remove last temp
-            if(temp == 0)
+            int difference = num - colors.Count; // difference==0; do Nothing, difference<0 remove last difference
+            if(difference == 0)
                 return;
-            if(temp > 0)
+            if(difference > 0)
             {
-                for(;temp > 0; temp--)
+                for(;difference > 0; difference--)
                 {
                     colors.Add(Color.white);
                     names.Add("Gaming Freak ");
@@ -86,7 +86,7 @@ public class MultiPanelController : MonoBehaviour
             }
             else
             {
-                for(int i= temp;i<0;i++)
+                for(int i= difference;i<0;i++)
                 {
                     colors.RemoveAt(colors.Count-1);
                     names.RemoveAt(names.Count-1);
